@@ -404,15 +404,14 @@ public class TownHallPRod_Upgrades : MonoBehaviour {
 
     void ShowRemainingTime(float __remainingTime, float __totalTime)
     {
-        // When 0 < hours and minutes == 0, the hour is not shown, because the first branch needs
-        // min > 0. Once sec reaches 0, the text keeps its last value.
+        // Hours show whatever the minutes. Once no time is left, the text keeps its last value.
         TimeBar.fillAmount = 1 - ((__remainingTime) / __totalTime);
         int hour = (int)(__remainingTime / 3600);
 
         int min = (int)((__remainingTime % 3600) /60);
         int sec = (int)((__remainingTime % 3600) % 60);
 
-        if (hour > 0 && min > 0 && sec >= 0)
+        if (hour > 0 && sec >= 0)
         {
             RemainingTime.text = hour.ToString() + " h " + min.ToString() + " m " + sec.ToString() + " s ";
         }

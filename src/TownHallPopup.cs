@@ -150,8 +150,8 @@ public class TownHallPopup : MonoBehaviour
     }
 
     /// <summary>
-    /// When selling, the resource check, and the amount added to that resource, is the gold total.
-    /// Each sale charges a fixed 50 gold. This runs whatever EnoughGold would say.
+    /// When selling, the amount checked and taken from the resource is the gold total. Each sale
+    /// pays a fixed 50 gold.
     /// </summary>
     void SaleResource(string resourceName, int costToDedect)
     {
@@ -160,8 +160,8 @@ public class TownHallPopup : MonoBehaviour
             case "Armory":
                     if ((((Stats)stats).EnoughArmory(costToDedect)))
                     {
-                        ((Stats)stats).AddResources(0, 0, 0, 0, costToDedect, 0, 0);
-                        ((Stats)stats).SubstractResources(50, 0, 0, 0, 0, 0, 0);
+                        ((Stats)stats).SubstractResources(0, 0, 0, 0, costToDedect, 0, 0);
+                        ((Stats)stats).AddResources(50, 0, 0, 0, 0, 0, 0);
                         HideTownHallPopup();
                     }
                 break;
@@ -169,8 +169,8 @@ public class TownHallPopup : MonoBehaviour
             case "Jewelry":
                 if ((((Stats)stats).EnoughJewelry(costToDedect)))
                 {
-                    ((Stats)stats).AddResources(0, 0, 0, 0, 0, costToDedect, 0);
-                    ((Stats)stats).SubstractResources(50, 0, 0, 0, 0, 0, 0);
+                    ((Stats)stats).SubstractResources(0, 0, 0, 0, 0, costToDedect, 0);
+                    ((Stats)stats).AddResources(50, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 }
                 break;
@@ -179,8 +179,8 @@ public class TownHallPopup : MonoBehaviour
                 Debug.Log("Selling Mana");
                     if ((((Stats)stats).EnoughMana(costToDedect)))
                     {
-                        ((Stats)stats).AddResources(0, costToDedect, 0, 0, 0, 0, 0);
-                        ((Stats)stats).SubstractResources(50, 0, 0, 0, 0, 0, 0);
+                        ((Stats)stats).SubstractResources(0, costToDedect, 0, 0, 0, 0, 0);
+                        ((Stats)stats).AddResources(50, 0, 0, 0, 0, 0, 0);
                         HideTownHallPopup();
                     }
                     else
@@ -192,8 +192,8 @@ public class TownHallPopup : MonoBehaviour
             case "Metal":
                 if ((((Stats)stats).EnoughMetal(costToDedect)))
                 {
-                    ((Stats)stats).AddResources(0, 0, 0, 0, 0, 0, costToDedect);
-                    ((Stats)stats).SubstractResources(50, 0, 0, 0, 0, 0, 0);
+                    ((Stats)stats).SubstractResources(0, 0, 0, 0, 0, 0, costToDedect);
+                    ((Stats)stats).AddResources(50, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 }
                 break;
@@ -201,8 +201,8 @@ public class TownHallPopup : MonoBehaviour
             case "Tool":
                 if ((((Stats)stats).EnoughTool(costToDedect)))
                 {
-                    ((Stats)stats).AddResources(0, 0, 0, costToDedect, 0, 0, 0);
-                    ((Stats)stats).SubstractResources(50, 0, 0, 0, 0, 0, 0);
+                    ((Stats)stats).SubstractResources(0, 0, 0, costToDedect, 0, 0, 0);
+                    ((Stats)stats).AddResources(50, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 }
                 break;

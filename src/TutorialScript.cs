@@ -60,9 +60,15 @@ public class TutorialScript : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A first game, with the saved "Tutorial" still 0, starts the tutorial at its first step.
+    /// </summary>
     void Start ()
     {
-       
+        if (PlayerPrefs.GetInt("Tutorial", 0) == 0)
+        {
+            ShowTutorial();
+        }
     }
 
     public void ShowTownHall()
