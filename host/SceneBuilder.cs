@@ -66,9 +66,9 @@ public static class SceneBuilder
         tutorial.isTutorialOn = true;
         tutorial.TutorialData = new List<TutorialData> {
             Step("Welcome, chief! This land is yours."),
-            Step("Tap the town hall, then finish the builder.",
-                new ButtonsToBeClicked { RequiredButton = Hidden("TownHallButton"), HandPosition = At("TownHallHand", 1000, 1000) },
-                new ButtonsToBeClicked { RequiredButton = Hidden("FinishNowButton"), HandPosition = At("FinishNowHand", 300, 100) }),
+            Step("Finish the builder now, then tap the town hall.",
+                new ButtonsToBeClicked { RequiredButton = Hidden("FinishNowButton"), HandPosition = At("FinishNowHand", 300, 100) },
+                new ButtonsToBeClicked { RequiredButton = Hidden("TownHallButton"), HandPosition = At("TownHallHand", 1000, 1000) }),
             Step("Well done! Your town is ready.") };
         tutorial.structureSelectorofTownHall = Get<StructureSelector>("TownHall");
 
@@ -113,7 +113,7 @@ public static class SceneBuilder
 
     /// <summary>
     /// Fills each empty field that the inspector shows: a game component with the scene's instance,
-    /// any other part with a new one named after the field. Objects made here start hidden.
+    /// any other part with a new one named after the field. A GameObject made here starts hidden.
     /// </summary>
     static void Fill(MonoBehaviour mb)
     {
@@ -138,7 +138,7 @@ public static class SceneBuilder
                 f.SetValue(mb, sprites);
             }
             else if (type.IsSubclassOf(typeof(Component)))
-                f.SetValue(mb, Hidden(f.Name).AddComponent(type));
+                f.SetValue(mb, new GameObject(f.Name).AddComponent(type));
         }
     }
 
