@@ -4,8 +4,6 @@ using System;
 
 public class IronSourcePlacement
 {
-    public string placementName;
-    public int rewardAmount;
 }
 
 public static class IronSourceEvents
@@ -45,6 +43,6 @@ public class IronSource
     public void showRewardedVideo()
     {
         if (initialized)
-            IronSourceEvents.RewardedVideoAdRewarded(new IronSourcePlacement { placementName = "DefaultRewardedVideo", rewardAmount = 1 });
+            IronSourceEvents.RewardedVideoAdRewarded(new IronSourcePlacement());
     }
 }

@@ -25,7 +25,7 @@ namespace UnityEngine
         class Timer
         {
             public MonoBehaviour owner;
-            public Object doomed;
+            public GameObject doomed;
             public string method;
             public IEnumerator routine;
             public double at;
@@ -155,7 +155,7 @@ namespace UnityEngine
             timers.Add(new Timer { owner = owner, routine = routine, at = Now + (wait == null ? 0 : wait.seconds), frame = frame });
         }
 
-        internal static void Schedule(MonoBehaviour owner, string method, Object doomed, float time, float repeat)
+        internal static void Schedule(MonoBehaviour owner, string method, GameObject doomed, float time, float repeat)
         {
             timers.Add(new Timer { owner = owner, method = method, doomed = doomed, at = Now + time, repeat = repeat, frame = frame });
         }
@@ -166,14 +166,8 @@ namespace UnityEngine
         }
 
         /// <summary>Takes an object out of the scene: destroyed, or kept aside as a prefab.</summary>
-        public static void Remove(Object obj)
+        public static void Remove(GameObject go)
         {
-            GameObject go = obj as GameObject;
-            if (go == null)
-            {
-                ((Component)obj).gameObject.components.Remove((Component)obj);
-                return;
-            }
             go.inScene = false;
             objects.Remove(go);
             go.transform.parent = null;
@@ -226,9 +220,9 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0f)
         {
             if (t > 0)
-                Engine.Schedule(null, null, obj, t, 0);
+                Engine.Schedule(null, null, (GameObject)obj, t, 0);
             else
-                Engine.Remove(obj);
+                Engine.Remove((GameObject)obj);
         }
 
         /// <summary>Copies the object with its children and components, references inside the copy pointing at the copy.</summary>
@@ -259,11 +253,6 @@ namespace UnityEngine
                 if (go.activeSelf)
                     found.AddRange(go.GetComponents<T>());
             return found.ToArray();
-        }
-
-        public override string ToString()
-        {
-            return name;
         }
     }
 
@@ -480,11 +469,6 @@ namespace UnityEngine
         {
             this.x = x;
             this.y = y;
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
         }
     }
 
