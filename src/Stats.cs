@@ -35,7 +35,8 @@ public class Stats : MonoBehaviour {
     void Start()
     {
         // Trades change the deltas without calling UpdateUI, so the HUD refreshes every second.
-        InvokeRepeating("UpdateUI", 0f, 1f);
+        UpdateUI();
+        InvokeRepeating("UpdateUI", 1f, 1f);
     }
 
     public void AddResources(int gold, int oil, int crystals, int tools, int armory, int jewelry, int metal)
