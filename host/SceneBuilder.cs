@@ -43,13 +43,13 @@ public static class SceneBuilder
         new GameObject("GroupEffects");
         GameObject groupRemovables = new GameObject("GroupRemovables");
 
-        MessageNotification[] notifications = {
+        StructureSelector newHut = Structure("NewHut", "Hut", 4, new Vector3(800, 1400, 0), 100, 20);
+        Get<ResourceGenerator>("ResourceGenerator").notifications = new[] {
             Structure("TownHall", "TownHall", 0, new Vector3(1000, 1000, 0), 500, 100).messageNotification,
             Structure("Hut", "Hut", 1, new Vector3(600, 900, 0), 100, 20).messageNotification,
             Structure("Mine", "Mine", 2, new Vector3(1400, 700, 0), 200, 50).messageNotification,
-            Structure("MetalStorage", "MetalStorage", 3, new Vector3(1300, 1300, 0), 1000, 0).messageNotification };
-        Get<ResourceGenerator>("ResourceGenerator").notifications = notifications;
-        StructureSelector newHut = Structure("NewHut", "Hut", 4, new Vector3(800, 1400, 0), 100, 20);
+            Structure("MetalStorage", "MetalStorage", 3, new Vector3(1300, 1300, 0), 1000, 0).messageNotification,
+            newHut.messageNotification };
         newHut.gameObject.SetActive(false);
         new GameObject("ConstructionSite").AddComponent<ConstructionSelector>().structure = newHut.gameObject;
 
