@@ -151,8 +151,7 @@ public class ResourcesTests : SceneTest
         Assert.False(townHall.TownHallDialog.activeSelf);
     }
 
-    [Fact]
-    public void BuyingPaysTheGoldTotalForFiftyAndSellingTakesTheResourceForFiftyGold()
+    static TownHallPopup ArmoryTradeForTwo()
     {
         TownHallPopup popup = Get<TownHallPopup>("TownHallPopup");
         popup.PopulateTownHallPopup("Armory", "20");
@@ -160,6 +159,13 @@ public class ResourcesTests : SceneTest
         Engine.Frame();
         popup.IncreaseCount();
         popup.IncreaseCount();
+        return popup;
+    }
+
+    [Fact]
+    public void BuyingPaysTheGoldTotalForFiftyAndSellingTakesTheResourceForFiftyGold()
+    {
+        TownHallPopup popup = ArmoryTradeForTwo();
         popup.Buy();
         stats.UpdateUI();
         Assert.Equal(new[] { 4960, 150 }, new[] { stats.gold, stats.armory });
@@ -174,12 +180,7 @@ public class ResourcesTests : SceneTest
     public void BuyingWithTooLittleGoldChangesNothing()
     {
         stats.gold = 39;
-        TownHallPopup popup = Get<TownHallPopup>("TownHallPopup");
-        popup.PopulateTownHallPopup("Armory", "20");
-        popup.ShowTownHallPopup("Armory");
-        Engine.Frame();
-        popup.IncreaseCount();
-        popup.IncreaseCount();
+        TownHallPopup popup = ArmoryTradeForTwo();
         popup.Buy();
         stats.UpdateUI();
         Assert.Equal(new[] { 39, 100 }, new[] { stats.gold, stats.armory });
