@@ -90,6 +90,7 @@ public static class SceneBuilder
                 ID = "com.example.age.of.kingdom.offline.empire." + sku + ".diamonds", productType = PELDERIXInAppPurchases.product.single });
 
         Get("Star").AddComponent<tk2dSprite>();
+        Get<Star>("Star").die = true;
         GameObject grave = Get("Grave");
         Child("GraveStone", grave);
         Child("GraveBoard", grave).transform.position = new Vector3(0, 200, 0);

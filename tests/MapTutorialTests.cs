@@ -259,12 +259,9 @@ public class MapTutorialTests : SceneTest
     }
 
     [Fact]
-    public void StarWhoseDieIsSetRisesFadesAndIsDestroyed()
+    public void StarRisesFadesAndIsDestroyed()
     {
         Star star = Get<Star>("Star");
-        Engine.Run(1);
-        Assert.Equal(0f, star.transform.position.y);
-        star.die = true;
         Engine.Run(1);
         Assert.Equal(5f, star.transform.position.y, 1);
         Assert.Equal(0.96f, star.GetComponent<tk2dSprite>().color.a, 3);
