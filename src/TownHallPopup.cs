@@ -111,38 +111,38 @@ public class TownHallPopup : MonoBehaviour
     }
 
     /// <summary>
-    /// Each purchase adds a fixed 50 units whatever Count is, and charges the full gold total.
+    /// Each purchase adds Count units and charges the full gold total.
     /// </summary>
     void AddResource(string resourceName, int costToDedect)
     {
         switch (resourceName)
         {
             case "Armory":
-                    ((Stats)stats).AddResources(0, 0, 0, 0, 50, 0, 0);
+                    ((Stats)stats).AddResources(0, 0, 0, 0, Count, 0, 0);
                     ((Stats)stats).SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 break;
 
             case "Jewelry":
-                    ((Stats)stats).AddResources(0, 0, 0, 0, 0, 50, 0);
+                    ((Stats)stats).AddResources(0, 0, 0, 0, 0, Count, 0);
                     ((Stats)stats).SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 break;
 
             case "Mana":
-                    ((Stats)stats).AddResources(0, 50, 0, 0, 0, 0, 0);
+                    ((Stats)stats).AddResources(0, Count, 0, 0, 0, 0, 0);
                     ((Stats)stats).SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 break;
 
             case "Metal":
-                    ((Stats)stats).AddResources(0, 0, 0, 0, 0, 0, 50);
+                    ((Stats)stats).AddResources(0, 0, 0, 0, 0, 0, Count);
                     ((Stats)stats).SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 break;
 
             case "Tool":
-                    ((Stats)stats).AddResources(0, 0, 0, 50, 0, 0, 0);
+                    ((Stats)stats).AddResources(0, 0, 0, Count, 0, 0, 0);
                     ((Stats)stats).SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 break;
@@ -150,37 +150,37 @@ public class TownHallPopup : MonoBehaviour
     }
 
     /// <summary>
-    /// When selling, the amount checked and taken from the resource is the gold total. Each sale
-    /// pays a fixed 50 gold.
+    /// When selling, the amount checked and taken from the resource is Count units, and the sale
+    /// pays the gold total.
     /// </summary>
     void SaleResource(string resourceName, int costToDedect)
     {
         switch (resourceName)
         {
             case "Armory":
-                    if ((((Stats)stats).EnoughArmory(costToDedect)))
+                    if ((((Stats)stats).EnoughArmory(Count)))
                     {
-                        ((Stats)stats).SubstractResources(0, 0, 0, 0, costToDedect, 0, 0);
-                        ((Stats)stats).AddResources(50, 0, 0, 0, 0, 0, 0);
+                        ((Stats)stats).SubstractResources(0, 0, 0, 0, Count, 0, 0);
+                        ((Stats)stats).AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
                         HideTownHallPopup();
                     }
                 break;
 
             case "Jewelry":
-                if ((((Stats)stats).EnoughJewelry(costToDedect)))
+                if ((((Stats)stats).EnoughJewelry(Count)))
                 {
-                    ((Stats)stats).SubstractResources(0, 0, 0, 0, 0, costToDedect, 0);
-                    ((Stats)stats).AddResources(50, 0, 0, 0, 0, 0, 0);
+                    ((Stats)stats).SubstractResources(0, 0, 0, 0, 0, Count, 0);
+                    ((Stats)stats).AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 }
                 break;
 
             case "Mana":
                 Debug.Log("Selling Mana");
-                    if ((((Stats)stats).EnoughMana(costToDedect)))
+                    if ((((Stats)stats).EnoughMana(Count)))
                     {
-                        ((Stats)stats).SubstractResources(0, costToDedect, 0, 0, 0, 0, 0);
-                        ((Stats)stats).AddResources(50, 0, 0, 0, 0, 0, 0);
+                        ((Stats)stats).SubstractResources(0, Count, 0, 0, 0, 0, 0);
+                        ((Stats)stats).AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
                         HideTownHallPopup();
                     }
                     else
@@ -190,19 +190,19 @@ public class TownHallPopup : MonoBehaviour
                 break;
 
             case "Metal":
-                if ((((Stats)stats).EnoughMetal(costToDedect)))
+                if ((((Stats)stats).EnoughMetal(Count)))
                 {
-                    ((Stats)stats).SubstractResources(0, 0, 0, 0, 0, 0, costToDedect);
-                    ((Stats)stats).AddResources(50, 0, 0, 0, 0, 0, 0);
+                    ((Stats)stats).SubstractResources(0, 0, 0, 0, 0, 0, Count);
+                    ((Stats)stats).AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 }
                 break;
 
             case "Tool":
-                if ((((Stats)stats).EnoughTool(costToDedect)))
+                if ((((Stats)stats).EnoughTool(Count)))
                 {
-                    ((Stats)stats).SubstractResources(0, 0, 0, costToDedect, 0, 0, 0);
-                    ((Stats)stats).AddResources(50, 0, 0, 0, 0, 0, 0);
+                    ((Stats)stats).SubstractResources(0, 0, 0, Count, 0, 0, 0);
+                    ((Stats)stats).AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 }
                 break;

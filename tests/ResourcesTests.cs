@@ -163,17 +163,22 @@ public class ResourcesTests : SceneTest
     }
 
     [Fact]
-    public void BuyingPaysTheGoldTotalForFiftyAndSellingTakesTheResourceForFiftyGold()
+    public void BuyingAndSellingTradeCountUnitsForTheGoldTotal()
     {
         TownHallPopup popup = ArmoryTradeForTwo();
         popup.Buy();
         stats.UpdateUI();
-        Assert.Equal(new[] { 4960, 150 }, new[] { stats.gold, stats.armory });
+        Assert.Equal(new[] { 4960, 102 }, new[] { stats.gold, stats.armory });
         Assert.False(popup.gameObject.activeSelf);
         popup.ShowTownHallPopup("Armory");
         popup.Sell();
         stats.UpdateUI();
-        Assert.Equal(new[] { 5010, 110 }, new[] { stats.gold, stats.armory });
+        Assert.Equal(new[] { 5000, 100 }, new[] { stats.gold, stats.armory });
+        popup.DecreaseCount();
+        popup.DecreaseCount();
+        popup.Buy();
+        stats.UpdateUI();
+        Assert.Equal(new[] { 5000, 100 }, new[] { stats.gold, stats.armory });
     }
 
     [Fact]
