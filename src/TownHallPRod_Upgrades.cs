@@ -299,12 +299,16 @@ public class TownHallPRod_Upgrades : MonoBehaviour {
        int _NewJewelry = stats.jewelry + stats.deltaJewelryPlus - stats.deltaJewelryMinus;
        int _NewArmory = stats.armory + stats.deltaArmoryPlus - stats.deltaArmoryMinus;
 
-       // These four prices are cleared before the checks, so only coins, tools and population can
-       // fail here. The cleared values are also what UpgradeBuilding passes on to be subtracted.
+       // Up to level 20 these four rows are hidden and their prices cleared before the checks, so
+       // only coins, tools and population can fail there. The cleared values are also what
+       // UpgradeBuilding passes on to be subtracted.
+       if (currentUpgrade <= 20)
+       {
        Oil_price = 0;
        Jewelry_price = 0;
        Armory_price = 0;
        Metals_price = 0;
+       }
       
         if (Coins_price > _NewCoins)
         {

@@ -135,6 +135,21 @@ public class ResourcesTests : SceneTest
     }
 
     [Fact]
+    public void TownHallUpgradeAboveLevelTwentyNeedsItsOilToo()
+    {
+        stats.level = 22;
+        stats.gold = 1000000;
+        stats.tool = 100000;
+        StructureSelector selector = Get<StructureSelector>("TownHall");
+        selector.CurrentUpgrade = 21;
+        townHall.ShowDetails(selector, selector.messageNotification, "Mine");
+        Assert.True(townHall.oil.activeSelf);
+        townHall.UpgradeClicked();
+        Assert.Equal(new[] { 21, 500 }, new[] { selector.CurrentUpgrade, stats.Oil + stats.deltaOilPlus - stats.deltaOilMinus });
+        Assert.Equal(Color.red, Field<Text>(townHall, "Oil_UpdateCost").color);
+    }
+
+    [Fact]
     public void TownHallFinishNowAsksForGemsThenFillsAndCloses()
     {
         Get<StructureSelector>("TownHall").ReSelect();
