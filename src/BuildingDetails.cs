@@ -177,14 +177,14 @@ public class BuildingDetails : MonoBehaviour {
 		}
 		else
 		{
-			ProductionTime.text                 =  ConvertSecondsToTime( int.Parse(BuildingCreator.structures[BuildingIndex]["StoreCap"]) / int.Parse(BuildingCreator.structures[BuildingIndex]["ProdPerHour"]) * 3600);	
+			ProductionTime.text                 =  ConvertSecondsToTime( int.Parse(BuildingCreator.structures[BuildingIndex]["StoreCap"]) * 3600 / int.Parse(BuildingCreator.structures[BuildingIndex]["ProdPerHour"]));	
 
 			
 			ProductionItemTab.SetActive(true);
 		}		
 		
 		Capacity.text = BuildingCreator.structures[BuildingIndex]["StoreCap"];
-        XPsOnConstruction.text = BuildingCreator.structures[BuildingIndex]["CollectionXP"];            
+        XPsOnConstruction.text = BuildingCreator.structures[BuildingIndex]["XpAward"];            
         			
 		cost_Patch.text     = BuildingCreator.grassTypes[BuildingIndex].ToString() + " x " + BuildingCreator.grassTypes[BuildingIndex].ToString();
 		

@@ -18,12 +18,15 @@ public class ResourcesTests : SceneTest
         Assert.Equal(new[] { "500", "50", "20", "600", "200", "3 x 3", "4hr 0min " }, new[] { Text(details, "cost_Coins"),
             Text(details, "cost_tool"), Text(details, "cost_oil"), Text(details, "ConstructionTime"), Text(details, "Capacity"),
             Text(details, "cost_Patch"), Text(details, "ProductionTime") });
+        Assert.Equal("4", Text(details, "XPsOnConstruction"));
         Assert.Equal("ItemIcons1", Field<Image>(details, "ProductionItemIcon").sprite.name);
         Assert.True(details.oil.activeSelf);
         Assert.False(details.metals.activeSelf);
         Assert.False(details.PopulationObject.activeSelf);
         details.HideDetails();
         Assert.False(details.Details.activeSelf);
+        details.infoClicked(2);
+        Assert.Equal("6hr 40min ", Text(details, "ProductionTime"));
     }
 
     [Fact]
