@@ -512,7 +512,6 @@ public class AutoProducingBuildings : MonoBehaviour {
 			RemainingTime.text = minute.ToString() + " m " + second.ToString() + " s ";	
 		
 		else
-			if(second > 0)
 			RemainingTime.text = second.ToString() + " s ";	
 	}
 }

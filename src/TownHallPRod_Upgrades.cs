@@ -408,7 +408,7 @@ public class TownHallPRod_Upgrades : MonoBehaviour {
 
     void ShowRemainingTime(float __remainingTime, float __totalTime)
     {
-        // Hours show whatever the minutes. Once no time is left, the text keeps its last value.
+        // Hours show whatever the minutes; once no time is left, the text shows 0 s.
         TimeBar.fillAmount = 1 - ((__remainingTime) / __totalTime);
         int hour = (int)(__remainingTime / 3600);
 
@@ -425,7 +425,7 @@ public class TownHallPRod_Upgrades : MonoBehaviour {
             RemainingTime.text = min.ToString() + " m " + sec.ToString() + " s ";
 
         }
-        else if (sec > 0)
+        else
         {
 
             RemainingTime.text = sec.ToString() + " s ";

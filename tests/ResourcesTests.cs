@@ -226,10 +226,10 @@ public class ResourcesTests : SceneTest
     }
 
     [Fact]
-    public void RemainingTimeShowsHoursWhateverTheMinutesAndKeepsItsLastTextAtZero()
+    public void RemainingTimeShowsHoursWhateverTheMinutesAndZeroSecondsAtTheEnd()
     {
         foreach (MonoBehaviour dialog in new MonoBehaviour[] { townHall, dialog })
-            foreach ((float seconds, string text) in new[] { (7205f, "2 h 0 m 5 s "), (3725f, "1 h 2 m 5 s "), (125f, "2 m 5 s "), (5f, "5 s "), (0f, "5 s ") })
+            foreach ((float seconds, string text) in new[] { (7205f, "2 h 0 m 5 s "), (3725f, "1 h 2 m 5 s "), (125f, "2 m 5 s "), (5f, "5 s "), (0f, "0 s ") })
             {
                 dialog.GetType().GetMethod("ShowRemainingTime", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { seconds, 18000f });
                 Assert.Equal(text, Text(dialog, "RemainingTime"));
