@@ -4,14 +4,17 @@ public class IronSourceInitializer : MonoBehaviour
     public Stats stats;
     void Start ()
     {
-        // The handler is added on every Start and never removed, so a second instance or reload
-        // grants the reward once per subscription.
+        // The handler is added on every Start and removed when this component is destroyed.
         IronSourceEvents.onRewardedVideoAdRewardedEvent += RewardedVideoAdRewardedEvent;
         IronSource.Agent.setUserId (string.Empty);
         IronSource.Agent.init ("YOUR_IRONSOURCE_APP_KEY");
     }
     void Update ()
     {
+    }
+    void OnDestroy ()
+    {
+        IronSourceEvents.onRewardedVideoAdRewardedEvent -= RewardedVideoAdRewardedEvent;
     }
     void OnApplicationPause(bool isPaused) {       
         IronSource.Agent.onApplicationPause(isPaused);

@@ -35,8 +35,13 @@ namespace UnityEngine
 
         static double Now { get { return frame * frameTime; } }
 
+        /// <summary>Unloads the scene: OnDestroy on every component that woke, then nothing is left.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in objects.ToArray())
+                foreach (Component c in go.components.ToArray())
+                    if (c is MonoBehaviour mb && mb.awake)
+                        Call(mb, "OnDestroy");
             objects.Clear();
             timers.Clear();
             LeanTween.tweens.Clear();

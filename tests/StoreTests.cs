@@ -46,11 +46,14 @@ public class StoreTests : SceneTest
     }
 
     [Fact]
-    public void ARewardedVideoAddsTwoGemsOnce()
+    public void ARewardedVideoAddsTwoGemsOnceEvenAfterAReload()
     {
         Engine.Frame();
+        Stats before = stats;
+        SceneBuilder.Build();
+        Engine.Frame();
         inApp.ShowRewardedVideoAd();
-        Assert.Equal(22, stats.crystals);
+        Assert.Equal(new[] { 22, 20 }, new[] { stats.crystals, before.crystals });
     }
 
     [Fact]
