@@ -198,6 +198,7 @@ public class TutorialScript : MonoBehaviour
         {
             TutorialData[tutorialIndex - 1].ButtonsToBeClicked[buttonsIndex].RequiredButton.SetActive(false);
             Character.SetActive(true);
+            NextButton.interactable = false;
             StartCoroutine(NextStep());
         }
     }

@@ -72,6 +72,7 @@ public class MapTutorialTests : SceneTest
         Assert.Equal(Get("TownHallHand").transform.position, tutorial.Hand.transform.position);
         tutorial.PressedRequiredButton();
         Assert.False(Shown("TownHallButton"));
+        Assert.False(Field<Button>(tutorial, "NextButton").interactable);
         Engine.Run(1);
         Assert.Equal("Well done! Your town is ready.", Text(tutorial, "MessageText"));
         tutorial.NextStepClick();
