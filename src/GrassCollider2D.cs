@@ -13,7 +13,8 @@ public class GrassCollider2D : MonoBehaviour {
 	public bool inCollision=false;
 	public bool isremovable=false;
 
-	private Color myGreen; 
+	// A removable piece keeps the tiles' plain tint, white, as its saved color.
+	private Color myGreen = Color.white; 
 	
 	// Use this for initialization
 	void Start () {

@@ -308,4 +308,15 @@ public class MapTutorialTests : SceneTest
         Assert.Equal(new Color(0, 1, 0, 1), tile.color);
         Assert.Equal(new Color(0, 1, 0, 1), hut.GetComponent<tk2dTiledSprite>().color);
     }
+
+    [Fact]
+    public void RemovableGrassGoesBackToItsPlainTint()
+    {
+        GameObject hut = Get("HutGrass");
+        hut.GetComponent<GrassCollider2D>().isremovable = true;
+        Engine.Frame();
+        hut.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = Get("MineGrass") });
+        hut.SendMessage("OnCollisionExit2D", new Collision2D { gameObject = Get("MineGrass") });
+        Assert.Equal(Color.white, hut.GetComponent<tk2dTiledSprite>().color);
+    }
 }
