@@ -12,10 +12,12 @@ public class ArrowAnimation : MonoBehaviour {
 
 
     /// <summary>
-    /// The tween restarts from the start point on each enable, so it never resumes mid-way.
+    /// The tween restarts from the start point on each enable, so it never resumes mid-way, and
+    /// the chain left from before is cancelled.
     /// </summary>
     void OnEnable()
     {
+        LeanTween.cancel(this.gameObject);
         this.transform.position = startPosistion.position;
         StartPointing();
     }

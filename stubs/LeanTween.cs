@@ -38,6 +38,11 @@ public static class LeanTween
         return tween;
     }
 
+    public static void cancel(GameObject gameObject)
+    {
+        tweens.RemoveAll(t => t.gameObject == gameObject);
+    }
+
     internal static void Update(float deltaTime)
     {
         foreach (LTDescr tween in tweens.ToArray())

@@ -282,13 +282,18 @@ public class MapTutorialTests : SceneTest
     }
 
     [Fact]
-    public void ArrowReachesItsEndPointAndComesBack()
+    public void ArrowReachesItsEndPointAndComesBackAndRestartsWhenShownAgain()
     {
         ArrowAnimation arrow = Get<ArrowAnimation>("ArrowAnimation");
         Engine.Run(0.7);
         Assert.Equal(arrow.endPosistion.position, arrow.transform.position);
         Engine.Run(0.7);
         Assert.Equal(arrow.startPosistion.position, arrow.transform.position);
+        Engine.Run(0.35);
+        arrow.gameObject.SetActive(false);
+        arrow.gameObject.SetActive(true);
+        Engine.Run(0.7);
+        Assert.Equal(arrow.endPosistion.position, arrow.transform.position);
     }
 
     [Fact]
