@@ -6,7 +6,7 @@ public class InAppManager : MonoBehaviour, IGSSInAppPurchases {
 	public GameObject GetMoreGemsDialog;
 	
 
-	Component stats;	
+	Stats stats;	
 	
 	void Awake ()
 	{
@@ -82,9 +82,9 @@ public class InAppManager : MonoBehaviour, IGSSInAppPurchases {
     
     public void AddGems (int qty)
     {
-    	((Stats)stats).AddResources(0, 0, qty, 0, 0, 0, 0);
-		((Stats)stats).UpdateUI();
-		((Stats)stats).UpdateCreatorMenus();
+    	stats.AddResources(0, 0, qty, 0, 0, 0, 0);
+		stats.UpdateUI();
+		stats.UpdateCreatorMenus();
 		
     }
 }

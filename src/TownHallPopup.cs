@@ -16,7 +16,7 @@ public class TownHallPopup : MonoBehaviour
     [SerializeField] RectTransform townHallPopupRectTransform;
 
     int Count;
-    Component stats;
+    Stats stats;
     string currentItem = string.Empty;
     void Start()
     {
@@ -71,13 +71,13 @@ public class TownHallPopup : MonoBehaviour
     /// </summary>
     public void Buy()
     {
-        Debug.Log(((Stats)stats).gold);
+        Debug.Log(stats.gold);
         int costToDedect = 0;
         try
         {
             if (int.TryParse(UnitPrice.text, out costToDedect))
             {
-                if ((((Stats)stats).EnoughGold(costToDedect * Count)))
+                if (stats.EnoughGold(costToDedect * Count))
                 {
                     AddResource(currentItem, costToDedect * Count);
                 }
@@ -118,32 +118,32 @@ public class TownHallPopup : MonoBehaviour
         switch (resourceName)
         {
             case "Armory":
-                    ((Stats)stats).AddResources(0, 0, 0, 0, Count, 0, 0);
-                    ((Stats)stats).SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                    stats.AddResources(0, 0, 0, 0, Count, 0, 0);
+                    stats.SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 break;
 
             case "Jewelry":
-                    ((Stats)stats).AddResources(0, 0, 0, 0, 0, Count, 0);
-                    ((Stats)stats).SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                    stats.AddResources(0, 0, 0, 0, 0, Count, 0);
+                    stats.SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 break;
 
             case "Mana":
-                    ((Stats)stats).AddResources(0, Count, 0, 0, 0, 0, 0);
-                    ((Stats)stats).SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                    stats.AddResources(0, Count, 0, 0, 0, 0, 0);
+                    stats.SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 break;
 
             case "Metal":
-                    ((Stats)stats).AddResources(0, 0, 0, 0, 0, 0, Count);
-                    ((Stats)stats).SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                    stats.AddResources(0, 0, 0, 0, 0, 0, Count);
+                    stats.SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 break;
 
             case "Tool":
-                    ((Stats)stats).AddResources(0, 0, 0, Count, 0, 0, 0);
-                    ((Stats)stats).SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                    stats.AddResources(0, 0, 0, Count, 0, 0, 0);
+                    stats.SubstractResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 break;
         }
@@ -158,29 +158,29 @@ public class TownHallPopup : MonoBehaviour
         switch (resourceName)
         {
             case "Armory":
-                    if ((((Stats)stats).EnoughArmory(Count)))
+                    if (stats.EnoughArmory(Count))
                     {
-                        ((Stats)stats).SubstractResources(0, 0, 0, 0, Count, 0, 0);
-                        ((Stats)stats).AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                        stats.SubstractResources(0, 0, 0, 0, Count, 0, 0);
+                        stats.AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
                         HideTownHallPopup();
                     }
                 break;
 
             case "Jewelry":
-                if ((((Stats)stats).EnoughJewelry(Count)))
+                if (stats.EnoughJewelry(Count))
                 {
-                    ((Stats)stats).SubstractResources(0, 0, 0, 0, 0, Count, 0);
-                    ((Stats)stats).AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                    stats.SubstractResources(0, 0, 0, 0, 0, Count, 0);
+                    stats.AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 }
                 break;
 
             case "Mana":
                 Debug.Log("Selling Mana");
-                    if ((((Stats)stats).EnoughMana(Count)))
+                    if (stats.EnoughMana(Count))
                     {
-                        ((Stats)stats).SubstractResources(0, Count, 0, 0, 0, 0, 0);
-                        ((Stats)stats).AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                        stats.SubstractResources(0, Count, 0, 0, 0, 0, 0);
+                        stats.AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
                         HideTownHallPopup();
                     }
                     else
@@ -190,19 +190,19 @@ public class TownHallPopup : MonoBehaviour
                 break;
 
             case "Metal":
-                if ((((Stats)stats).EnoughMetal(Count)))
+                if (stats.EnoughMetal(Count))
                 {
-                    ((Stats)stats).SubstractResources(0, 0, 0, 0, 0, 0, Count);
-                    ((Stats)stats).AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                    stats.SubstractResources(0, 0, 0, 0, 0, 0, Count);
+                    stats.AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 }
                 break;
 
             case "Tool":
-                if ((((Stats)stats).EnoughTool(Count)))
+                if (stats.EnoughTool(Count))
                 {
-                    ((Stats)stats).SubstractResources(0, 0, 0, Count, 0, 0, 0);
-                    ((Stats)stats).AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                    stats.SubstractResources(0, 0, 0, Count, 0, 0, 0);
+                    stats.AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 }
                 break;
