@@ -89,7 +89,7 @@ public class TownHallPRod_Upgrades : MonoBehaviour {
     void Calculate_Show_Gems(int time)
     {
         // The gem price follows the remaining seconds, so it drops as the countdown runs.
-        gems_Cost = EconomyFormulas.Gems_Calculation((int)time);
+        gems_Cost = EconomyFormulas.Gems_Calculation(time);
         this.GemsCost_FinishNow.text = gems_Cost.ToString();
     }
 
@@ -186,7 +186,7 @@ public class TownHallPRod_Upgrades : MonoBehaviour {
         basic_REQUIREDPopulation = int.Parse(structureCreator.structures[buildingIndex]["OccupiedPopulation"]);
 
         rewardGems = int.Parse(structureCreator.structures[buildingIndex]["GemReward"]);
-        UpdateXPs = int.Parse(structureCreator.structures[buildingIndex]["XpAward"]); ;
+        UpdateXPs = int.Parse(structureCreator.structures[buildingIndex]["XpAward"]);
 
         updated_prodPerHour = EconomyFormulas.TownHall_Production((int)updated_prodPerHour, currentUpgrade + 1);
         updated_storageCapacity = EconomyFormulas.TownHall_StorageCapsity((int)updated_storageCapacity, currentUpgrade + 1);
