@@ -361,17 +361,17 @@ public class TownHallPRod_Upgrades : MonoBehaviour {
     public void PopulateDetailDialog()
     {
         int _storageCapacity = messageNotification.StorageCapacity;
-        int _prodphh = messageNotification.ProductionPerHour;
+        int _prodPerHour = messageNotification.ProductionPerHour;
 
         storageCapacity = EconomyFormulas.StorageCapacity_Calculation(_storageCapacity, currentUpgrade);
         currentlyProduced = messageNotification.CurrentlyProduced;
-        prodPerHour = EconomyFormulas.ProductionPerHour_Calculation(_prodphh, currentUpgrade);
+        prodPerHour = EconomyFormulas.ProductionPerHour_Calculation(_prodPerHour, currentUpgrade);
 
         // A worked example: capacity 100, produced 40 and 20 per hour give 60 / 20 * 3600 = 10800
         // s left. The first division is float because currentlyProduced is a float. A production
         // rate of 0 yields infinity or NaN rather than an exception.
-        remaining_Time = (_storageCapacity - currentlyProduced) / _prodphh * 3600;
-        total_Time = (float)_storageCapacity / (float)_prodphh * 3600;
+        remaining_Time = (_storageCapacity - currentlyProduced) / _prodPerHour * 3600;
+        total_Time = (float)_storageCapacity / _prodPerHour * 3600;
         // Each opening starts a new repeating Countdown, and CloseTownHallDialog cancels it.
         InvokeRepeating("Countdown", .1f, 1f);    // This will run consistently
         
