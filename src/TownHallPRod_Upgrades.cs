@@ -392,7 +392,7 @@ public class TownHallPRod_Upgrades : MonoBehaviour {
         }
         else
         {
-            // The fourth argument of SubstractResources is used for gems here.
+            // The third argument of SubstractResources is used for gems here.
             stats.SubstractResources( 0, 0, gems_Cost, 0 ,0, 0, 0);
             CloseTownHallDialog();
             resourceGenerator.FinishNow(structureSelector.structureIndex, structureSelector.productionListIndex);
