@@ -62,8 +62,6 @@ public class PlaceRemovables : MonoBehaviour {
 
             selectedRemovable = obj;
             selectedRemovableGrass = objGrass;
-            selectedRemovable = obj;
-            selectedRemovableGrass = objGrass;
             PlaceObject(i, pos_i[i], pos_j[i]);
         }
     }
