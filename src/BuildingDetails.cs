@@ -184,7 +184,6 @@ public class BuildingDetails : MonoBehaviour {
 		}		
 		
 		Capacity.text = BuildingCreator.structures[BuildingIndex]["StoreCap"];
-        XPsOnConstruction.text = BuildingCreator.structures[BuildingIndex]["XpAward"];            
         			
 		cost_Patch.text     = BuildingCreator.grassTypes[BuildingIndex].ToString() + " x " + BuildingCreator.grassTypes[BuildingIndex].ToString();
 		
