@@ -205,7 +205,6 @@ public class BuildingDetails : MonoBehaviour {
 		
 		int hour    =  time / 3600;
 		int minute  =  time % 3600 / 60;
-		int second  =  time % 3600 % 60;
 		
 		if(hour < 1)
 		{
