@@ -153,7 +153,7 @@ public class TownHallPopup : MonoBehaviour
     /// When selling, the amount checked and taken from the resource is Count units, and the sale
     /// pays the gold total.
     /// </summary>
-    void SaleResource(string resourceName, int costToDedect)
+    void SaleResource(string resourceName, int goldTotal)
     {
         switch (resourceName)
         {
@@ -161,7 +161,7 @@ public class TownHallPopup : MonoBehaviour
                     if (stats.EnoughArmory(Count))
                     {
                         stats.SubstractResources(0, 0, 0, 0, Count, 0, 0);
-                        stats.AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                        stats.AddResources(goldTotal, 0, 0, 0, 0, 0, 0);
                         HideTownHallPopup();
                     }
                 break;
@@ -170,7 +170,7 @@ public class TownHallPopup : MonoBehaviour
                 if (stats.EnoughJewelry(Count))
                 {
                     stats.SubstractResources(0, 0, 0, 0, 0, Count, 0);
-                    stats.AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                    stats.AddResources(goldTotal, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 }
                 break;
@@ -180,7 +180,7 @@ public class TownHallPopup : MonoBehaviour
                     if (stats.EnoughMana(Count))
                     {
                         stats.SubstractResources(0, Count, 0, 0, 0, 0, 0);
-                        stats.AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                        stats.AddResources(goldTotal, 0, 0, 0, 0, 0, 0);
                         HideTownHallPopup();
                     }
                     else
@@ -193,7 +193,7 @@ public class TownHallPopup : MonoBehaviour
                 if (stats.EnoughMetal(Count))
                 {
                     stats.SubstractResources(0, 0, 0, 0, 0, 0, Count);
-                    stats.AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                    stats.AddResources(goldTotal, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 }
                 break;
@@ -202,7 +202,7 @@ public class TownHallPopup : MonoBehaviour
                 if (stats.EnoughTool(Count))
                 {
                     stats.SubstractResources(0, 0, 0, Count, 0, 0, 0);
-                    stats.AddResources(costToDedect, 0, 0, 0, 0, 0, 0);
+                    stats.AddResources(goldTotal, 0, 0, 0, 0, 0, 0);
                     HideTownHallPopup();
                 }
                 break;
